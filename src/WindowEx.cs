@@ -9,7 +9,7 @@ using System.Windows.Media;
 using System.ComponentModel;
 
 using Dratavo.Logging;
-using Microsoft.Windows.Shell;
+using System.Windows.Shell;
 
 using Dratavo.Common;
 using Dratavo.Common.Extensions;
