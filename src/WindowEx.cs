@@ -497,6 +497,7 @@ namespace Dratavo.Wpf.Controls
                 catch (Exception e)
                 {
                     Logger.Error(e, "ShowModal failed. Window: " + modal);
+                    modal_Closed(modal, EventArgs.Empty);
                 }
 
             });

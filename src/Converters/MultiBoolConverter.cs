@@ -17,7 +17,7 @@ namespace Dratavo.Wpf.Controls.Converters
 
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            var result = Any ? values.Cast<bool>().Any(val => val) : values.Cast<bool>().All(val => val);
+            var result = Any ? values.Where(v => v != DependencyProperty.UnsetValue).Cast<bool>().Any(val => val) : values.Select(v => v == DependencyProperty.UnsetValue ? false : v).Cast<bool>().All(val => val);
 
             if (IsReversed)
             {

@@ -48,7 +48,7 @@ namespace Dratavo.Wpf.Controls.Converters
                 {
                     if (this.AllowNull)
                     {
-                        return this.Convert((TSourceValue)value, targetType, (TParam)parameter, culture);
+                        return this.Convert((TSourceValue)value, targetType, (TParam)(parameter ?? default(TParam)), culture);
                     }
 
                     // With the default AllowNull of false, every null source value logs a warning.
@@ -77,7 +77,7 @@ namespace Dratavo.Wpf.Controls.Converters
                     throw new InvalidCastException(string.Format("The type of the parameter is {0}, but the expected type is {1}", parameter.GetType(), typeof(TParam)));
                 }
 
-                return Convert((TSourceValue)value, targetType, (TParam)parameter, culture);
+                return Convert((TSourceValue)value, targetType, (TParam)(parameter ?? default(TParam)), culture);
             }
             catch (Exception ex)
             {
@@ -112,7 +112,7 @@ namespace Dratavo.Wpf.Controls.Converters
                 {
                     if (this.AllowNull)
                     {
-                        return this.ConvertBack((TTargetValue)value, targetType, (TParam)parameter, culture);
+                        return this.ConvertBack((TTargetValue)value, targetType, (TParam)(parameter ?? default(TParam)), culture);
                     }
 
                     Logger.Warn("Tried to convert a null object.", this);
@@ -138,7 +138,7 @@ namespace Dratavo.Wpf.Controls.Converters
 
                 // Overrides in this library throw NotSupportedException here, so two-way bindings
                 // end up with null plus a logged error.
-                return this.ConvertBack((TTargetValue)value, targetType, (TParam)parameter, culture);
+                return this.ConvertBack((TTargetValue)value, targetType, (TParam)(parameter ?? default(TParam)), culture);
             }
             catch (Exception ex)
             {

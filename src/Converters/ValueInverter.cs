@@ -10,7 +10,7 @@ namespace Dratavo.Wpf.Controls.Converters
         protected override double Convert(double value, Type targetType, string parameter, CultureInfo culture)
         {
             double val = 0;
-            if (Double.TryParse(parameter, out val))
+            if (Double.TryParse(parameter, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val))
             {
                 return -value + val;
             }
