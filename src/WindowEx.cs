@@ -122,9 +122,9 @@ namespace Dratavo.Wpf.Controls
         #region Constructors
         public WindowEx()
         {
-            StateChanged += UpdateUpdateVisibleAndFocused;
-            Activated += UpdateUpdateVisibleAndFocused;
-            Deactivated += UpdateUpdateVisibleAndFocused;
+            StateChanged += UpdateVisibleAndFocused;
+            Activated += UpdateVisibleAndFocused;
+            Deactivated += UpdateVisibleAndFocused;
             SourceInitialized += new EventHandler(InitializeWindowSource);
         }
 
@@ -286,7 +286,7 @@ namespace Dratavo.Wpf.Controls
 
         public event EventHandler<CEventArgs<bool>> FocusedChanged;
 
-        private void UpdateUpdateVisibleAndFocused(object sender, EventArgs e)
+        private void UpdateVisibleAndFocused(object sender, EventArgs e)
         {
             var newValue = WindowExtension.IsReallyFocused(this);
             if (newValue != _isVisibleAndFocused)
