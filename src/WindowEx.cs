@@ -306,20 +306,20 @@ namespace Dratavo.Wpf.Controls
 
             IntPtr hMenu = GetSystemMenu(_windowHandle, 0);
 
-            DeleteMenu(hMenu.ToInt32(), 0xF010, 0x00000000);//SC_MOVE
+            DeleteMenu(hMenu.ToInt32(), (Int32)SystemCommands.SC_MOVE, MF_BYCOMMAND);
 
             if (this.WindowState == System.Windows.WindowState.Maximized)
             {
-                EnableMenuItem(hMenu.ToInt32(), 0xF120, 0x00000000);//SC_RESTORE
-                EnableMenuItem(hMenu.ToInt32(), 0xF030, (Int32)(SystemMenuStatus.MF_BYCOMMAND | SystemMenuStatus.MF_DISABLED));//SC_MAXIMIZE (DISABLED)
+                EnableMenuItem(hMenu.ToInt32(), (Int32)SystemCommands.SC_RESTORE, (Int32)(SystemMenuStatus.MF_BYCOMMAND | SystemMenuStatus.MF_ENABLED));
+                EnableMenuItem(hMenu.ToInt32(), (Int32)SystemCommands.SC_MAXIMIZE, (Int32)(SystemMenuStatus.MF_BYCOMMAND | SystemMenuStatus.MF_DISABLED));
             }
             else
             {
-                EnableMenuItem(hMenu.ToInt32(), 0xF120, (Int32)(SystemMenuStatus.MF_BYCOMMAND | SystemMenuStatus.MF_DISABLED));//SC_RESTORE (DISABLED)
-                EnableMenuItem(hMenu.ToInt32(), 0xF030, 0x00000000);//SC_MAXIMIZE 
+                EnableMenuItem(hMenu.ToInt32(), (Int32)SystemCommands.SC_RESTORE, (Int32)(SystemMenuStatus.MF_BYCOMMAND | SystemMenuStatus.MF_DISABLED));
+                EnableMenuItem(hMenu.ToInt32(), (Int32)SystemCommands.SC_MAXIMIZE, (Int32)(SystemMenuStatus.MF_BYCOMMAND | SystemMenuStatus.MF_ENABLED));
             }
 
-            DeleteMenu(hMenu.ToInt32(), 0xF000, 0x00000000);//SC_SIZE
+            DeleteMenu(hMenu.ToInt32(), (Int32)SystemCommands.SC_SIZE, MF_BYCOMMAND);
 
 
             RECT lprc = new RECT();
@@ -328,7 +328,7 @@ namespace Dratavo.Wpf.Controls
 
             if (iRetCmd != 0)
             {
-                if (iRetCmd == 0xF120)//SC_RESTORE
+                if (iRetCmd == (Int32)SystemCommands.SC_RESTORE)
                 {
                     this.WindowState = System.Windows.WindowState.Normal;
                 }
